@@ -7,6 +7,7 @@ using UnityEngine.Assertions;
 using System.Runtime.InteropServices;
 using WindowsInput;
 using WindowsInput.Native;
+using Debug = UnityEngine.Debug;
 
 public class PDFControl : MonoBehaviour
 {
@@ -65,7 +66,7 @@ public class PDFControl : MonoBehaviour
 
 		// If several windows match, the last one listed wins; if none match, the previous handle
 		// is kept.
-		var windows = WindowManager.instance.GetWindowsThatContain(BaseName);
+		var windows = WindowManager.instance.GetWindowsThatContain(Path.GetFileName(BaseName));
 		foreach (var w in windows)
 		{
 			PdfWindow = w;

@@ -84,11 +84,6 @@ public class TextBlaster : MonoBehaviour
             return;
         }
 
-        // Beats are ignored while mainText is disabled, and Start disables it.
-        if (!mainText.enabled)
-        {
-            return;
-        }
         shadowText.enabled = true;
         mainText.enabled = true;
         transform.localScale = ogScale*1.5f;

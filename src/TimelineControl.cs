@@ -55,6 +55,7 @@ public class TimelineControl : MonoSingleton<TimelineControl>
     // Start is called before the first frame update
     void Start()
     {
+        GlobalInput.OnKeyPress += OnGlobalKeyPress;
         FindObjectOfType<NotepadControl>().SpawnNotepad();
 
         director = GetComponent<PlayableDirector>();
