@@ -51,38 +51,27 @@ public class DesktopTests : SceneTest
         Assert.Equal(Math.Min(images, 30), pictures.LoadedImages.Count);
     }
 
-    [Fact]
-    public void AtMostThirtyPicturesAreLoaded()
+    static int LoadedWith(int count, byte[] content)
     {
-        var extra = Enumerable.Range(0, 30).Select(i => Path.Combine(Pictures, "extra" + i + ".png")).ToList();
+        var files = Enumerable.Range(0, count).Select(i => Path.Combine(Pictures, "extra" + i + ".jpg")).ToList();
         try
         {
-            extra.ForEach(f => File.Copy(Path.Combine(Pictures, "beach.png"), f, true));
+            files.ForEach(f => File.WriteAllBytes(f, content));
             Restart();
             Frames(100);
-            Assert.Equal(30, PictureDisplayControl.instance.LoadedImages.Count);
+            return PictureDisplayControl.instance.LoadedImages.Count;
         }
         finally
         {
-            extra.ForEach(File.Delete);
+            files.ForEach(File.Delete);
         }
     }
 
     [Fact]
-    public void UnreadablePictureIsSkipped()
+    public void AtMostThirtyPicturesAreLoadedAndUnreadableOnesSkipped()
     {
-        var broken = Path.Combine(Pictures, "broken.jpg");
-        try
-        {
-            File.WriteAllText(broken, "not an image");
-            Restart();
-            Frames(40);
-            Assert.Equal(4, PictureDisplayControl.instance.LoadedImages.Count);
-        }
-        finally
-        {
-            File.Delete(broken);
-        }
+        Assert.Equal(30, LoadedWith(30, File.ReadAllBytes(Path.Combine(Pictures, "beach.png"))));
+        Assert.Equal(4, LoadedWith(1, new byte[] { 1, 2, 3 }));
     }
 
     [Fact]

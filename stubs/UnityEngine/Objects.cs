@@ -134,7 +134,7 @@ namespace UnityEngine
         public bool loop;
         float playedAt = float.NegativeInfinity;
 
-        public bool isPlaying => clip != null && (loop || Time.time < playedAt + clip.length);
+        public bool isPlaying => clip != null && Time.time < playedAt + clip.length;
 
         public void Play() => playedAt = Time.time;
 
@@ -163,7 +163,6 @@ namespace UnityEngine
         }
 
         public int width => bitmap.Width;
-        public int height => bitmap.Height;
 
         public byte[] EncodeToPNG()
         {
@@ -192,7 +191,6 @@ namespace UnityEngine
         public Texture2D texture;
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
     public class WaitForSeconds
