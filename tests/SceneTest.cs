@@ -36,7 +36,7 @@ public abstract class SceneTest : IDisposable
         return Desktop(() => Frames(2));
     }
 
-    public virtual void Dispose()
+    public void Dispose()
     {
         PlayerLoop.Quit();
         foreach (var notepad in Running("notepad"))
