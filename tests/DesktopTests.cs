@@ -77,7 +77,7 @@ public class DesktopTests : SceneTest
     [Fact]
     public void WallpaperIsSetFromCollectedPicturesUntilQuit()
     {
-        var pictures = GameObject.FindObjectOfType<PictureDisplayControl>().gameObject;
+        var pictures = PictureDisplayControl.instance.gameObject;
         Func<string, string> signal = method => Desktop(() =>
         {
             pictures.SendMessage(method);
