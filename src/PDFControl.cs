@@ -33,6 +33,11 @@ public class PDFControl : MonoBehaviour
 			SumatraLoc = LifetimeManager.instance.GetLocalFilePath("SumatraPDF.exe");    
 	}
 
+	void OnDestroy()
+	{
+		GlobalInput.OnKeyPress -= OnGlobalKeyPress;
+	}
+
 	void OnGlobalKeyPress(System.Windows.Forms.Keys k)
 	{
 

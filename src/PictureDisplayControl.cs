@@ -126,6 +126,7 @@ public class PictureDisplayControl : MonoSingleton<PictureDisplayControl>
                     Texture texture = ((DownloadHandlerTexture)uwr.downloadHandler).texture;
                     LoadedImages.Add(texture);
                 }
+                uwr.Dispose();
             }
             yield return new WaitForEndOfFrame();
         }

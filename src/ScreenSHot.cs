@@ -48,6 +48,7 @@ public class ScreenShot : MonoBehaviour
                 Debug.Log(ex.Message);
             }
         }
+        bitmap.Dispose();
 
         // LoadPNG returns null when the file is missing, which clears img.
         screenshotTex = LoadPNG(LifetimeManager.instance.GetLocalFilePath("ss.png"));

@@ -21,11 +21,11 @@ public class StepWiggler : MonoBehaviour
         var xStep = Vector2.zero;
 
         if (Input.GetKey(KeyCode.LeftArrow)) xStep.x = -Str;
-        // When both keys are held, Right overrides Left and Down overrides Up. Up uses negative y.
+        // When both keys are held, Right overrides Left and Down overrides Up.
         if (Input.GetKey(KeyCode.RightArrow)) xStep.x = Str;
 
-        if (Input.GetKey(KeyCode.UpArrow)) xStep.y = -Str;
-        if (Input.GetKey(KeyCode.DownArrow)) xStep.y = Str;
+        if (Input.GetKey(KeyCode.UpArrow)) xStep.y = Str;
+        if (Input.GetKey(KeyCode.DownArrow)) xStep.y = -Str;
 
         t.anchoredPosition = ogPos+xStep;
     }

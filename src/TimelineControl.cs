@@ -63,6 +63,11 @@ public class TimelineControl : MonoSingleton<TimelineControl>
         
     }
 
+    void OnDestroy()
+    {
+        GlobalInput.OnKeyPress -= OnGlobalKeyPress;
+    }
+
     IEnumerator WaitToStart()
     {
         // Both branches wait 0 seconds, so Begin runs one frame after Start.
@@ -148,10 +153,9 @@ public class TimelineControl : MonoSingleton<TimelineControl>
     // Update is called once per frame
     void Update()
     {
-        // Toggles by the playing flag, which only this method changes, so it can disagree with the
-        // director's actual state.
         if (Input.GetKeyDown(KeyCode.Space))
         {
+            playing = director.state == PlayState.Playing;
             if (playing)
             {
                 playing = false;

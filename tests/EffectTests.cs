@@ -43,7 +43,7 @@ public class EffectTests : SceneTest
         Press("left");
         Assert.Equal(new Vector2(635, 900), wiggler.anchoredPosition);
         Press("up");
-        Assert.Equal(new Vector2(640, 895), wiggler.anchoredPosition);
+        Assert.Equal(new Vector2(640, 905), wiggler.anchoredPosition);
         Frames(1);
         Assert.Equal(new Vector2(640, 900), wiggler.anchoredPosition);
     }

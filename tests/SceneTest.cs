@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
@@ -31,7 +30,6 @@ public abstract class SceneTest : IDisposable
     {
         PlayerLoop.Quit();
         PlayerLoop.Clear();
-        typeof(GlobalInput).GetField("OnKeyPress", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Player.BuildScene();
         return Desktop(() => Frames(2));
     }

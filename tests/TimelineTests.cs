@@ -19,10 +19,8 @@ public class TimelineTests : SceneTest
     }
 
     [Fact]
-    public void SpaceTogglesByItsOwnFlag()
+    public void SpacePausesAndResumesTheDirector()
     {
-        Press("space");
-        Assert.Equal(PlayState.Playing, director.state);
         Press("space");
         Assert.Equal(PlayState.Paused, director.state);
         Press("space");

@@ -49,7 +49,7 @@ namespace UnityEngine.Networking
     /// <summary>
     /// Reads a local file at SendWebRequest; a missing or unreadable file is a network error.
     /// </summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         readonly string uri;
 
@@ -77,6 +77,8 @@ namespace UnityEngine.Networking
             }
             return this;
         }
+
+        public void Dispose() { }
     }
 
     public static class UnityWebRequestTexture
