@@ -21,11 +21,11 @@ public class DesktopTests : SceneTest
         var pdf = UnityEngine.Object.FindObjectOfType<PDFControl>();
         Press("z");
         WaitFor(() => (pdf.PdfWindow = WindowManager.instance.GetWindowsThatContain("HarpyEagle.pdf").LastOrDefault()) != IntPtr.Zero);
-        Frames(1);
-        var info = WindowInfo(pdf.PdfWindow);
+        // The viewer may resize itself once its page is drawn; each frame puts it back.
+        var info = "";
+        WaitFor(() => { Frames(1); return (info = WindowInfo(pdf.PdfWindow)).Contains("Width: 400\n"); });
         Assert.Contains("Absolute upper-left X:  100\n", info);
         Assert.Contains("Absolute upper-left Y:  " + (Screen.height - 850) + "\n", info);
-        Assert.Contains("Width: 400\n", info);
         Assert.Contains("Height: 300\n", info);
 
         pdf.pdfRect.gameObject.SetActive(false);
