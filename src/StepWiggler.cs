@@ -18,15 +18,15 @@ public class StepWiggler : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var xStep = Vector2.zero;
+        var step = Vector2.zero;
 
-        if (Input.GetKey(KeyCode.LeftArrow)) xStep.x = -Str;
+        if (Input.GetKey(KeyCode.LeftArrow)) step.x = -Str;
         // When both keys are held, Right overrides Left and Down overrides Up.
-        if (Input.GetKey(KeyCode.RightArrow)) xStep.x = Str;
+        if (Input.GetKey(KeyCode.RightArrow)) step.x = Str;
 
-        if (Input.GetKey(KeyCode.UpArrow)) xStep.y = Str;
-        if (Input.GetKey(KeyCode.DownArrow)) xStep.y = -Str;
+        if (Input.GetKey(KeyCode.UpArrow)) step.y = Str;
+        if (Input.GetKey(KeyCode.DownArrow)) step.y = -Str;
 
-        t.anchoredPosition = ogPos+xStep;
+        t.anchoredPosition = ogPos+step;
     }
 }
