@@ -134,7 +134,7 @@ public class QuadFrameRecorder : MonoBehaviour
 
             foreach (QuadFrame frame in recordedFrames)
             {
-                // Millis numeral
+                // Millis
                 writer.Write(frame.millis);
 
                 // Number of quads in frame

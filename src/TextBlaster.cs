@@ -51,9 +51,7 @@ public class TextBlaster : MonoBehaviour
     void Update()
     {
         // Closes half the gap to ogScale each frame, so the 1.5x punch decays by half per frame.
-        var l = (ogScale - transform.localScale)*0.5f;
-
-        transform.localScale += l;
+        transform.localScale += (ogScale - transform.localScale)*0.5f;
 
         if (flashing)
         {
